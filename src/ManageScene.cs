@@ -84,6 +84,7 @@ public class ManageScene : MonoBehaviour
     {
         Player = GameObject.FindGameObjectWithTag("Player");
         TempleOutside_Front = GameObject.Find("TempleOutside_Front");
+        MainCamera = GameObject.FindGameObjectWithTag("MainCamera");
 
         StartCoroutine(FadeForTempleOut());
     }

@@ -374,7 +374,10 @@ public class GameTests
 	{
 		Load("level8");
 		Transform player = Any("Player").transform;
-		Do("wait 7", "ManageScene EnterInTemple", "wait 1.6");
+		Do("wait 7", "ManageScene GetOffTemple", "wait 4.1");
+		Assert.Equal(new Vector3(-121.47f, -0.36f, 50.42f), Any("Main Camera").transform.position);
+		Assert.Equal(0, Image("Fade").alpha);
+		Do("ManageScene EnterInTemple", "wait 1.6");
 		Vector3 inside = new Vector3(981.5f, 1000f, 969.5f);
 		Assert.Equal(inside, player.position);
 		Assert.Equal(inside, Any("Main Camera").transform.position);
