@@ -374,8 +374,9 @@ public class GameTests
 	{
 		Load("level8");
 		Transform player = Any("Player").transform;
+		Vector3 outside = new Vector3(-121.47f, -0.36f, 50.42f);
 		Do("wait 7", "ManageScene GetOffTemple", "wait 4.1");
-		Assert.Equal(new Vector3(-121.47f, -0.36f, 50.42f), Any("Main Camera").transform.position);
+		Assert.Equal(outside, Any("Main Camera").transform.position);
 		Assert.Equal(0, Image("Fade").alpha);
 		Do("ManageScene EnterInTemple", "wait 1.6");
 		Vector3 inside = new Vector3(981.5f, 1000f, 969.5f);
@@ -386,7 +387,6 @@ public class GameTests
 		Do("wait 2.5");
 		Assert.Equal(0, Image("Fade").alpha);
 		Do("ManageScene GetOffTemple", "wait 1.6");
-		Vector3 outside = new Vector3(-121.47f, -0.36f, 50.42f);
 		Assert.Equal(outside, player.position);
 		Assert.Equal(outside, Any("Main Camera").transform.position);
 		Assert.Equal((new Vector3(-100, 0, 60) - outside).normalized, player.forward);
