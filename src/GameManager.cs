@@ -28,8 +28,8 @@ public class GameManager : MonoBehaviour {
 		
 		if(level==2)
 		{
-			// Gte is assigned only here, and GateCollider uses it.
-			Gte=GameObject.Find("Lock").transform.FindChild("Cube").gameObject;
+			// Gate is assigned only here, and GateCollider uses it.
+			Gate=GameObject.Find("Lock").transform.FindChild("Cube").gameObject;
 		}
 		else if(level==8)
 		{
@@ -152,7 +152,7 @@ public class GameManager : MonoBehaviour {
 		Swordinstant.transform.Translate(new Vector3(0,-1,0));
 		MasterCollider.GetComponent<SubtitleCollider>().CollideWithMasterBlade_Level5();
 	}
-	GameObject Gte;
+	GameObject Gate;
 	
 	public void GateCollider(bool CollideWithSword)
 	{
@@ -162,13 +162,13 @@ public class GameManager : MonoBehaviour {
 		{
 			InstructionText.transform.parent.GetComponent<Image>().enabled=true;
 			InstructionText.text="Please drop your weapon outside this area.";
-			Gte.transform.position=new Vector3(Gte.transform.position.x,0,Gte.transform.position.z);
+			Gate.transform.position=new Vector3(Gate.transform.position.x,0,Gate.transform.position.z);
 		}
 		else
 		{
 			InstructionText.text=string.Empty;
 			InstructionText.transform.parent.GetComponent<Image>().enabled=false;
-			Gte.transform.position=new Vector3(Gte.transform.position.x,100,Gte.transform.position.z);
+			Gate.transform.position=new Vector3(Gate.transform.position.x,100,Gate.transform.position.z);
 		}
 	}
 }
