@@ -148,8 +148,8 @@ public class GameManager : MonoBehaviour {
 	}
 	public void CollideWithMasterBlade_Level5(Transform T)
 	{
-		GameObject Swordinstant=Instantiate(Blade,T.position,Quaternion.identity)as GameObject;
-		Swordinstant.transform.Translate(new Vector3(0,-1,0));
+		GameObject Bladeinstant=Instantiate(Blade,T.position,Quaternion.identity)as GameObject;
+		Bladeinstant.transform.Translate(new Vector3(0,-1,0));
 		MasterCollider.GetComponent<SubtitleCollider>().CollideWithMasterBlade_Level5();
 	}
 	GameObject Gate;
