@@ -52,7 +52,7 @@ public class ManageScene : MonoBehaviour
         Instruction.SetActive(false);        
         PauseScreen.SetActive(false);
 
-        StartCoroutine(WaitFor2Sec());
+        StartCoroutine(WaitForLoading());
     }
 
     //handle player movements when enters / quits the temple
@@ -102,7 +102,7 @@ public class ManageScene : MonoBehaviour
         fadeTime = Fading.GetComponent<Fading>().BeginFade(-1);
     }
 
-    IEnumerator WaitFor2Sec()
+    IEnumerator WaitForLoading()
     {
         // The loading screen stays for 5 s, then fades to dark before it is swapped for the
         // instructions.
