@@ -238,10 +238,9 @@ public class ManageScene : MonoBehaviour
     public void NextLevel()
     {
         Time.timeScale = 1f;               
-        string v = SceneManager.GetActiveScene().name;
         // Scene names must be "level" followed by an integer. For example, "level3" loads
         // "level4". Any other suffix makes int.Parse throw.
-        SceneManager.LoadScene("level" + (int.Parse(v.Substring(5)) + 1));
+        SceneManager.LoadScene("level" + (int.Parse(SceneManager.GetActiveScene().name.Substring(5)) + 1));
     }
     public void gameWin()
     {
